@@ -106,7 +106,7 @@ namespace ReportingTool
         }
         string GetReportNameWithPath(string strReport)
         {
-            return m_modelReportingTool.ReportDirectory + @"\" + strReport;
+            return Path.Combine(m_modelReportingTool.ReportDirectory, strReport);
         }
         void OnDatabaseChange()
         {

@@ -68,7 +68,7 @@ namespace ReportingTool
                 m_appLoader.SetForm(frmReportingTool);
                 frmReportingTool.SetAboutBox(ATSIIAppsHelper.CreateAboutBox(this.GetType(), ApplicationOptions.ApplicationType)); 
 
-                string strReportDirectory = System.IO.Directory.GetCurrentDirectory() + @"\Reports";
+                string strReportDirectory = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "Reports");
 
                 ModelReportingTool modelReportingTemp = new ModelReportingTool(strReportDirectory, new DatabaseConnectionChangerFactory(), configSettings);
                 DatabaseSelectionBuilder selector = new DatabaseSelectionBuilder(new DatabaseRestorer(new DBMasterDataSource(DataBaseConnectionSingleton.GetSqlConnection()),
