@@ -116,24 +116,23 @@ namespace XRite.Utility.Diagnostics
         // Named mutexes are per process under Mono: the running instance's id is kept in a file instead.
         public static void BringOtherToFrontAndExitIfNotUnique()
         {
-            Process current = Process.GetCurrentProcess();
+            int currentId = Process.GetCurrentProcess().Id;
             string pidFile = Path.Combine(Path.GetTempPath(), Assembly.GetEntryAssembly().GetName().Name + ".pid");
             int pid;
-            if (File.Exists(pidFile) && int.TryParse(File.ReadAllText(pidFile), out pid) && pid != current.Id)
+            if (File.Exists(pidFile) && int.TryParse(File.ReadAllText(pidFile), out pid) && pid != currentId)
             {
                 try
                 {
-                    if (Process.GetProcessById(pid).ProcessName == current.ProcessName)
-                    {
-                        Environment.Exit(0);
-                    }
+                    Process.GetProcessById(pid);
+                    Environment.Exit(0);
                 }
                 catch (ArgumentException)
                 {
                     // That instance has ended.
                 }
             }
-            File.WriteAllText(pidFile, current.Id.ToString(CultureInfo.InvariantCulture));
+            File.WriteAllText(pidFile, currentId.ToString(CultureInfo.InvariantCulture));
+            AppDomain.CurrentDomain.ProcessExit += delegate { File.Delete(pidFile); };
         }
     }
 }
