@@ -40,6 +40,10 @@ public class ReportingToolTests : IDisposable
             form.Close();
         }
         ApplicationOptions.SetDensityOnly(false);
+        if (Directory.Exists(m_reportDirectory))
+        {
+            Directory.Delete(m_reportDirectory, true);
+        }
     }
 
     ModelReportingTool Start(bool g7Enabled, bool isoEnabled, params string[] files)
