@@ -323,7 +323,7 @@ namespace ATSIICore.Help
     {
         public static HelpEvent CreateHelpEvent(Type type, Form owner, string file)
         {
-            return new HelpEvent(owner, Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), file));
+            return new HelpEvent(owner, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", file));
         }
     }
 }
