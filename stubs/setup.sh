@@ -7,7 +7,11 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || [ ! -e /u
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel libmono-system-windows-forms4.0-cil xvfb xauth >/dev/null
 fi
 version=$(ls /usr/lib/postgresql | sort -n | tail -1)
-pg_ctlcluster "$version" main status >/dev/null || pg_ctlcluster "$version" main start
+if ! pg_isready -q; then
+    # A machine that stopped without shutting the server down leaves its pid file, whose pid may be alive again.
+    rm -f "/var/lib/postgresql/$version/main/postmaster.pid"
+    pg_ctlcluster "$version" main start
+fi
 sql() { runuser -u postgres -- psql -qtAc "$1"; }
 [ "$(sql "SELECT 1 FROM pg_roles WHERE rolname = 'atsii'")" = 1 ] || sql "CREATE ROLE atsii LOGIN PASSWORD 'atsii'"
 for database in ATSII ATSII_Press2; do
