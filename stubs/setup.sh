@@ -8,8 +8,8 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || [ ! -e /u
 fi
 version=$(ls /usr/lib/postgresql | sort -n | tail -1)
 if ! pg_isready -q; then
-    # A machine that stopped without shutting the server down leaves its pid file, whose pid may be alive again.
-    rm -f "/var/lib/postgresql/$version/main/postmaster.pid"
+    # A machine that stopped without shutting the server down leaves its lock files, whose pid may be alive again.
+    rm -f "/var/lib/postgresql/$version/main/postmaster.pid" /var/run/postgresql/.s.PGSQL.5432*
     pg_ctlcluster "$version" main start
 fi
 sql() { runuser -u postgres -- psql -qtAc "$1"; }
