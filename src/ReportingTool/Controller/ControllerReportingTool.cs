@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.IO;
-using System.Text;
 
 using ReportingTool.UI;
 using ReportingTool.Data;
@@ -84,10 +83,10 @@ namespace ReportingTool
                 FileInfo[] arrofFileInfoTemp = diTemp.GetFiles("*.dll");
                 foreach (FileInfo fiTemp in arrofFileInfoTemp)
                 {
-                    StringBuilder strReportTemp = new StringBuilder(GetReportNameWithPath(fiTemp.Name));
-                    if (m_assemblyInvoker.IsValidAssembly(strReportTemp.ToString(), ApplicationOptions.IsDensityOnly()))
+                    string strReport = GetReportNameWithPath(fiTemp.Name);
+                    if (m_assemblyInvoker.IsValidAssembly(strReport, ApplicationOptions.IsDensityOnly()))
                     {
-                        m_modelReportingTool.AddAssemblyInfo(strReportTemp.ToString(), m_assemblyInvoker.AssemblyClassType);
+                        m_modelReportingTool.AddAssemblyInfo(strReport, m_assemblyInvoker.AssemblyClassType);
                     }
                 }
                 if (m_modelReportingTool.Reports.Count < 1)
