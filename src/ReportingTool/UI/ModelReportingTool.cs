@@ -56,7 +56,7 @@ namespace ReportingTool.Data
             }
         }
 
-        private bool ReportAllowed(IEquatable<string> reportName)
+        private bool ReportAllowed(string reportName)
         {
             if (reportName.Equals("G7 Report") && !configurationSettings.IsG7Enabled())
             {
