@@ -43,7 +43,7 @@ namespace ReportingTool
                 IconFactory iconFactory = new IconFactory();
                 ATSIIAppsHelper.LoadCultureSettings(ats2IniFileTmp);
                 DlgSplashScreen splashScreen = new DlgSplashScreen();
-                splashScreen.Icon = (iconFactory.GetReportingToolIcon());
+                splashScreen.Icon = iconFactory.GetReportingToolIcon();
 
                 if (commandLineParser.DisplaySplashScreen())
                 {
@@ -64,7 +64,7 @@ namespace ReportingTool
                                       appType)) return;
 
                 FrmReportingTool frmReportingTool = new FrmReportingTool();
-                frmReportingTool.Icon = (iconFactory.GetReportingToolIcon());
+                frmReportingTool.Icon = iconFactory.GetReportingToolIcon();
                 m_appLoader.SetForm(frmReportingTool);
                 frmReportingTool.SetAboutBox(ATSIIAppsHelper.CreateAboutBox(this.GetType(), ApplicationOptions.ApplicationType)); 
 
