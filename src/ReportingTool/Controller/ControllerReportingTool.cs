@@ -72,7 +72,7 @@ namespace ReportingTool
 
         void AddEventHandler()
         {
-            m_frmReportingTool.eListBoxItemSelectedDelegate += new FrmReportingTool.ListBoxItemSelectedDelegate(ListBoxItemSelectedDelegate);
+            m_frmReportingTool.eListBoxItemSelectedDelegate += new FrmReportingTool.ListBoxItemSelectedDelegate(OnReportSelected);
             m_frmReportingTool.AddChangeDatabaseEventHandler(OnDatabaseChange);
         }
         public void InitReports()

@@ -5,7 +5,7 @@ namespace ReportingTool
 {
     public partial class ControllerReportingTool
     {
-        void ListBoxItemSelectedDelegate(object sender, EventArgs e)
+        void OnReportSelected(object sender, EventArgs e)
         {
             try
             {
